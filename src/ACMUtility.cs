@@ -2,7 +2,7 @@ using KillerService;
 using System.Collections.Generic;
 using System.Text;
 using UIUtils;
-using CustomException;
+using static ICPSCMDUtil.CustomException;
 using System.Linq;
 using ICPSCMDUtil.Common;
 using Constants = ICPSCMDUtil.Common.Constants;

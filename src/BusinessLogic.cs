@@ -7,7 +7,7 @@ using KillerService;
 using ICPSCMDUtil.Common;
 using ICPSCMDUtil.Interfaces;
 using static ICPSCMDUtil.Common.Constants;
-using UIUtils.ServiceHelper;
+using static UIUtils.ServiceHelper;
 using System.Reflection;
 
 namespace ICPSCMDUtil
@@ -415,7 +415,7 @@ namespace ICPSCMDUtil
                     {
                         // Only the EPS and ICM product modes reset anything. Any other mode still
                         // prints "Command successful." without calling the service.
-                        if(ProductMode == (int)Constants.ProductMode.EPS)
+                        if(ProductMode == (int)Constants.ProductMode.ICPS)
                             _iServiceHelper.SetDefaultsCommand();
                         else if(ProductMode == (int)Constants.ProductMode.ICM)
                             _iServiceHelper.SetDefaultsCommandICM();
@@ -895,7 +895,7 @@ namespace ICPSCMDUtil
                                 // The priority value comes from the default table for the
                                 // category, not from user input. Each argument contributes one
                                 // interface MAC and its category's priority.
-                                prio.priority = MyMultiInterfacePriority.config_default[cat];
+                                prio.priority = UIUtils.ServiceHelper.config_default[cat];
 
                                 prios1.Add(prio);
                             }

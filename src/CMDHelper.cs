@@ -4,7 +4,7 @@ using System.Linq;
 using ICPSCMDUtil.Common;
 using ICPSCMDUtil.Interfaces;
 using ICPSCMDUtil;
-using CustomException;
+using static ICPSCMDUtil.CustomException;
 using KillerService;
 using UIUtils;
 using Constants = ICPSCMDUtil.Common.Constants;

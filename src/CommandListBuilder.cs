@@ -66,7 +66,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Allows user to change settings"),
                 OptionsText = "[on/off]",
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -77,7 +77,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Turns on or off APSelection"),
                 OptionsText = "[on/off]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -88,7 +88,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Turns on or off pop-up notifications"),
                 OptionsText = "[on/off]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -99,7 +99,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Turns on or off always select better network"),
                 OptionsText = "[on/off]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -110,7 +110,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Allows AP Selection when VPN is active"),
                 OptionsText = "[on/off]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             // The acm command takes its arguments from AcmArgs, which allows a mode as the second
@@ -123,7 +123,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Turn Advanced Connection Manager to on in Auto/Max mode or off"),
                 OptionsText = "[on/off] [auto/max]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -134,7 +134,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Turns on/off ACM on corporate networks"),
                 OptionsText = "[on/off]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -145,7 +145,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Turns on/off display games"),
                 OptionsText = "[on/off]",
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             //Defaults
@@ -157,7 +157,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Puts all settings back to defaults"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
 
@@ -172,7 +172,7 @@ namespace ICPSCMDUtil
                 HelpText = BuildHelpText("Deletes the specified rule, if it exists",
                 "IT must have either entered a rule or run the app/website otherwise it will return 'No Rule'"),
                 OptionsText = "[domain name /.exe]",
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -184,7 +184,7 @@ namespace ICPSCMDUtil
                 HelpText = BuildHelpText("Sets a rule for Priority and Percent Bandwidth on a website domain or .EXE", 
                 "IT must have either entered a rule or run the app/website otherwise it will return 'No Rule'"),
                 OptionsText = "[web domain/.exe] [priority] [% Bandwidth]",
-				ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+				ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             // The second argument after "on" must be one of the keys in Constants.cmdToMode.
@@ -197,7 +197,7 @@ namespace ICPSCMDUtil
                 HelpText = BuildHelpText("Turns on/off prioritization by boosting priority on mode",
                 "input format: on default/on videoandvoice/on streaming/on games/on productivity/off"),
                 OptionsText = "[on/off] [prioritizationmode]",
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             // No argument list is given, so the category=MAC pairs are not checked against an
@@ -211,7 +211,7 @@ namespace ICPSCMDUtil
                 HelpText = BuildHelpText("Save manual acm configuration settings",
                 "input: comma separated 'category=macaddress' (max 4) where category=videoandvoice/streamingProductivity/games/downloads"),
                 OptionsText = "[<category1=macaddress1>,...]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -222,7 +222,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = useNewHelpText,
                 HelpText = BuildHelpText("Turns on or off Auto Bandwidth"),
                 OptionsText = "[on/off]",
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -233,7 +233,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = useNewHelpText,
                 HelpText = BuildHelpText("Sets download and upload bandwidth limits in Mbps"),
                 OptionsText = "[<DownloadMbps> <UploadMbps>]",
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             // The set and get vrmode entries use the same condition, so they are always added or
@@ -248,7 +248,7 @@ namespace ICPSCMDUtil
                     ShowOnHelp = true,
                     HelpText = BuildHelpText("Turns VR mode to on or off"),
                     OptionsText = "[on/off]",
-                    ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                    ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
                 });
             }
 
@@ -261,7 +261,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns current setting of Allows user to change settings"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             // This entry uses plain strings for CommandArgs, while the set commands use
@@ -274,7 +274,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns whether the given MAC address (BSSID) represents an MLD AP or not."),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -285,7 +285,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns the network characteristics of the network that ICPS shows as Better Network."),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -296,7 +296,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns the scondary interface through which traffic other than high priority traffic is routed over when ACM is operated."),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -307,7 +307,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns the primary interface through which the high priority traffic is routed over when ACM is operated."),
                 OptionsText = null,
-                ProductMode = new List<int>() { (int)ProductMode.Premium }
+                ProductMode = new List<int>() { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -318,7 +318,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns current setting of APSelection (On or Off)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -329,7 +329,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns current setting of notification popups (On or Off)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -340,7 +340,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns current setting of “Always Select Better Network” (On or Off)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -351,7 +351,7 @@ namespace ICPSCMDUtil
             ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns current setting of “Allow AP Selection when VPN is active” (On or Off)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -362,7 +362,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns current setting of ACM (Manual, Auto, MAX or Off)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -373,7 +373,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns whether ACM is enabled on corporate networks(On or Off)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -384,7 +384,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Returns status of display games (On or Off)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -395,7 +395,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = true,
                 HelpText = BuildHelpText("Return the priority of the website or .EXE"),
                 OptionsText = "[website domain/.exe]",
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -406,7 +406,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = useNewHelpText,
                 HelpText = BuildHelpText("Return list of all connected interfaces or of specific type - Ethernet, WWAN, WiFi"),
                 OptionsText = "[all/ethernet/wwan/wifi]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             // Hidden from help but still accepted; it takes the same filters as
@@ -419,7 +419,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = false,
                 HelpText = BuildHelpText("Return list of all interfaces or of specific type - Ethernet, WWAN, WiFi"),
                 OptionsText = "[all/ethernet/wwan/wifi]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -430,7 +430,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = useNewHelpText,
                 HelpText = BuildHelpText("Return list of all wifi access points or based on authorization - authorized or unauthorized"),
                 OptionsText = "[all/authorized/unauthorized]",
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -441,7 +441,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = useNewHelpText,
                 HelpText = BuildHelpText("Return prioritization status and mode"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -452,7 +452,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = useNewHelpText,
                 HelpText = BuildHelpText("Return list of interfaces", "output: list of InterfaceName=MAC address"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -464,7 +464,7 @@ namespace ICPSCMDUtil
                 HelpText = BuildHelpText("Return acm configuration settings in manual mode",
                     "output: comma separated list of 'voicevideo/streamingproductivity/games/downloads=MACaddress' (supports upto 4)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -475,7 +475,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = useNewHelpText,
                 HelpText = BuildHelpText("Returns current setting of Auto Bandwidth (On or Off)"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -486,7 +486,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = useNewHelpText,
                 HelpText = BuildHelpText("Returns current download and upload bandwidth limits"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
             });
 
             // Shown in help only while hideKapsCommands is true.
@@ -498,7 +498,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = hideKapsCommands,
                 HelpText = BuildHelpText("Returns value if KAPS is ready"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             CommandList.Add(new Command
@@ -509,7 +509,7 @@ namespace ICPSCMDUtil
                 ShowOnHelp = hideKapsCommands,
                 HelpText = BuildHelpText("Returns value if KAPS pipe is running"),
                 OptionsText = null,
-                ProductMode = new List<int> { (int)ProductMode.Premium }
+                ProductMode = new List<int> { (int)Constants.ProductMode.ICPS }
             });
 
             if (showVRmodeCommand)
@@ -522,7 +522,7 @@ namespace ICPSCMDUtil
                     ShowOnHelp = true,
                     HelpText = BuildHelpText("Returns current VR mode [On/Off]"),
                     OptionsText = null,
-                    ProductMode = new List<int> { (int)ProductMode.Basic, (int)ProductMode.Premium }
+                    ProductMode = new List<int> { (int)Constants.ProductMode.ICM, (int)Constants.ProductMode.ICPS }
                 });
             }
 

@@ -3,6 +3,7 @@ using UIUtils;
 
 namespace ICPSCMDUtil.Common
 {
+    using ServiceHelper = UIUtils.ServiceHelper;
     /// <summary>
     /// Command keywords, user-facing messages and exit codes shared by the tool. Every keyword here
     /// is lowercase, so a new one should also be lowercase to match the others.

@@ -5,6 +5,7 @@ using UIUtils;
 
 namespace ICPSCMDUtil.Interfaces
 {
+    using ServiceHelper = UIUtils.ServiceHelper;
     /// <summary>
     /// Service-layer operations behind the commands. Setters return void, so failures can only show
     /// up as exceptions.
