@@ -413,7 +413,7 @@ namespace ICPSCMDUtil
                     // though arguments are present rather than missing.
                     if (!args.Any() && commandObj.Command.CommandType == "set")
                     {
-                        // Only the EPS and ICM product modes reset anything. Any other mode still
+                        // Only the ICPS and ICM product modes reset anything. Any other mode still
                         // prints "Command successful." without calling the service.
                         if(ProductMode == (int)Constants.ProductMode.ICPS)
                             _iServiceHelper.SetDefaultsCommand();
