@@ -74,7 +74,7 @@ namespace ICPSCMDUtil
         /// Turns the words of the command line into a CommandObject, checked against the commands
         /// that CommandListBuilder offers for the product mode.
         /// </summary>
-        public static CommandObject Parse(List<string> args, int productMode, CMDHelper helper)
+        private static CommandObject Parse(List<string> args, int productMode, CMDHelper helper)
         {
             CommandObject commandObject = new CommandObject();
             if (args.Count == 0) throw new NoArgumentException();

@@ -91,7 +91,7 @@ namespace ICPSCMDUtil
             {
                 if (mode == null) throw new CommandFailureException(Constants.SetACMModeRequiredMessage);
                 if (GetNumberOfConnectedInterfaces() <= 1) throw new CommandFailureException(Constants.SetACMNotApplicableMessage);
-                if (!GetPrioritization(out ModeID? prioMode))
+                if (!GetPrioritization(out _))
                 {
                     Service(Constants.SetPrioritizationExceptionMessage, s => s.SetPrioritizationEnabled(true));
                     isBWCToggleProcessed = true;
