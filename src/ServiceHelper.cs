@@ -176,7 +176,7 @@ namespace ICPSCMDUtil
             Service(Constants.SetRuleUpdateExceptionMessage, s => s.SetRule(ruleInfo[0], isDomain.Value, priority, bandwidth));
         }
 
-        public int GetNumberOfConnectedInterfaces() => GetAllInterfacesWithScores().Count(i => i.connected);
+        public int GetNumberOfConnectedInterfaces() => ConnectedInterfacesWithScores().Count;
 
         public List<IfaceInfo> GetAllInterfacesWithScores() => Service(Constants.GetInterfaceDetailExceptionMessage, s => s.GetInterfaces());
 
