@@ -639,7 +639,7 @@ namespace ICPSCMDUtil
                         // This lookup reads ifaceInfo.mac from the entry found on the line above,
                         // so the order of these two assignments matters. The network interface is
                         // matched through the scored interface's MAC in colon form.
-                        prioMap.networkInterfaceInfo = networkInterfaceInfos.Find(intfc => string.Equals(intfc.MACAddress, prioMap.ifaceInfo.mac.Replace('-', ':'), StringComparison.OrdinalIgnoreCase));
+                        prioMap.networkInterfaceInfo = networkInterfaceInfos.Find(intfc => string.Equals(intfc.MACAddress, prioMap.ifaceInfo?.mac.Replace('-', ':'), StringComparison.OrdinalIgnoreCase));
                     
                         if (prioMap.ifaceInfo?.ifType == (int)IFType.ProbedType_WIFI)
                         {
@@ -689,6 +689,10 @@ namespace ICPSCMDUtil
                     {
                         throw new CustomException.CommandFailureException("Unexpected failure. Please restart/retry");
                     }
+                    else if (prioMapList.Count <= 0)
+                    {
+                        throw new CustomException.CommandFailureException("Interface Priority map is empty. Please set it up.");
+                    }
 
                     // iterate through the priority map and merge it to connected interfaces.
                     for (int i = 0; i < prioMapList.Count; i++)
@@ -696,15 +700,14 @@ namespace ICPSCMDUtil
                         var prioMap = prioMapList[i];
 
                         prioMap.ifaceInfo = connectedInterfaces.Find(ifaceInfo => string.Equals(ifaceInfo.mac.Replace('-', ':'), prioMap.interfacePriority.MACAddress, StringComparison.OrdinalIgnoreCase));
-                        prioMap.networkInterfaceInfo = networkInterfaceInfos.Find(intfc => string.Equals(intfc.MACAddress, prioMap.ifaceInfo.mac.Replace('-', ':'), StringComparison.OrdinalIgnoreCase));
+                        prioMap.networkInterfaceInfo = networkInterfaceInfos.Find(intfc => string.Equals(intfc.MACAddress, prioMap.ifaceInfo?.mac.Replace('-', ':'), StringComparison.OrdinalIgnoreCase));
 
                         if (prioMap.ifaceInfo?.ifType == (int)IFType.ProbedType_WIFI)
                         {
                             prioMap.aPInfo = apInfos.Find(ap => string.Equals(ap.SSID, prioMap.ifaceInfo.NetworkName, StringComparison.OrdinalIgnoreCase) && ap.isCurrent);
                         }
                     }
-                    // The primary interface is the first entry in the priority list. Unlike the
-                    // secondary command, the list is not checked for emptiness before this index.
+                    // The primary interface is the first entry in the priority list.
                     var firstPrioMap = prioMapList[0];
 
                     result.Output = "Name: " + firstPrioMap?.ifaceInfo?.adapter_Description + " " + Environment.NewLine + " Type:" + firstPrioMap?.ifaceInfo?.ifType + " " + Environment.NewLine + $"Connected:{firstPrioMap?.ifaceInfo?.connected} {Environment.NewLine}" + "Secured:" + firstPrioMap?.ifaceInfo?.securityLevel + " " + Environment.NewLine;

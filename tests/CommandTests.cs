@@ -208,6 +208,26 @@ namespace ICPSCMD.Tests
             {
                 Assert.Equal("", cli.Value("get primary_interface"));
             }
+            using (var cli = new Cli(s => s.ACMEnabled = true))
+            {
+                Outcome outcome = cli.Run("get primary_interface");
+                Assert.Equal((int)ExitStatusCode.CommandFailure, outcome.Code);
+                Assert.Equal("Interface Priority map is empty. Please set it up.", outcome.Err.Trim());
+            }
+            using (var cli = new Cli(s =>
+            {
+                s.ACMEnabled = true;
+                s.ACMPriorities = new List<MultiInterfacePriority>
+                {
+                    new MultiInterfacePriority { PriorityNumber = 1, MACAddress = "00:11:22:33:44:55" },
+                    new MultiInterfacePriority { PriorityNumber = 6, MACAddress = "66:77:88:99:aa:bb" }
+                };
+                s.Interfaces.RemoveAt(0);
+            }))
+            {
+                Assert.StartsWith("Name:  ", cli.Value("get primary_interface"));
+                Assert.StartsWith("Name: Wireless Adapter", cli.Value("get secondary_interface"));
+            }
         }
 
         [Fact]
