@@ -210,9 +210,7 @@ namespace ICPSCMD.Tests
             }
             using (var cli = new Cli(s => s.ACMEnabled = true))
             {
-                Outcome outcome = cli.Run("get primary_interface");
-                Assert.Equal((int)ExitStatusCode.CommandFailure, outcome.Code);
-                Assert.Equal("Interface Priority map is empty. Please set it up.", outcome.Err.Trim());
+                RuleTests.AssertFails(cli, "get primary_interface", ExitStatusCode.CommandFailure, "Interface Priority map is empty. Please set it up.");
             }
             using (var cli = new Cli(s =>
             {

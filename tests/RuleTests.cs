@@ -13,7 +13,7 @@ namespace ICPSCMD.Tests
     /// </summary>
     public class RuleTests
     {
-        static void AssertFails(Cli cli, string commandLine, ExitStatusCode code, string message = null)
+        internal static void AssertFails(Cli cli, string commandLine, ExitStatusCode code, string message = null)
         {
             Outcome outcome = cli.Run(commandLine);
             Assert.Equal((int)code, outcome.Code);
