@@ -20,8 +20,7 @@ namespace ICPSCMDUtil
         private static bool _usingDriverScoring = _helper.UsingDriverScoring();
         private static double _rawScore = 0;
         /// <summary>
-        /// Kept across calls and never reset, so a later list is normalized against the highest
-        /// score seen in any earlier list too.
+        /// The highest score in the list being serialized; reset at the start of each call.
         /// </summary>
         private static int _highestScore = 0;
 
@@ -58,6 +57,7 @@ namespace ICPSCMDUtil
         {
             StringBuilder sv = new StringBuilder();
             int j = 0;
+            _highestScore = 0;
 
             try
             {
