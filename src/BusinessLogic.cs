@@ -178,7 +178,7 @@ namespace ICPSCMDUtil
         {
             if (_iServiceHelper != null)
             { 
-                if (commandObj.Command.CommandType == "get" && commandObj.Command.CommandType == "get")
+                if (commandObj.Command.CommandType == "get")
                 {
                     List<APInfo> apList =  _iServiceHelper.GetWifiAPlist(null);
                     List<string> args= (List<string>)commandObj.Command.CommandArgs;

@@ -56,7 +56,7 @@ namespace ICPSCMDUtil
 
             // The vrmode commands are added only when a service helper is set and IsVRLegacyMode
             // does not return 1; with no helper they are always left out.
-            bool showVRmodeCommand = _serviceHelper != null && (_serviceHelper.IsVRLegacyMode() != 1 ? true : false);
+            bool showVRmodeCommand = _serviceHelper != null && _serviceHelper.IsVRLegacyMode() != 1;
 
             CommandList.Add(new Command
             {

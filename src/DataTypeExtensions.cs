@@ -10,7 +10,7 @@ namespace ICPSCMDUtil
         public static bool ToBoolOnOff(this string value)
         {
             // Case-sensitive: "On", "ON" or null all give false.
-            return value == "on" ? true : false;
+            return value == "on";
         }
     }
 }

@@ -27,7 +27,7 @@ namespace ICPSCMDUtil
         {
             string wifiType;
             // Any code that is not in the table is reported as "Unknown".
-            if (dict.TryGetValue(IFType, out wifiType) == false) return "Unknown";
+            if (!dict.TryGetValue(IFType, out wifiType)) return "Unknown";
             return wifiType;
         }
 
