@@ -26,7 +26,7 @@ namespace ICPSCMDUtil
             var kvp = UIUtils.ServiceHelper.config_default.FirstOrDefault(x => x.Value == ifPrio.PriorityNumber);
             var category = Constants.categoryToCmd[kvp.Key];
             StringBuilder str = new StringBuilder();
-            str.Append($"{category}" + "=" + $"{ifPrio.MACAddress}");
+            str.Append($"{category}={ifPrio.MACAddress}");
             return str.ToString();
         }
 
@@ -83,7 +83,7 @@ namespace ICPSCMDUtil
                     {
                         str.Append(",");
                     }
-                    str.Append($"{item.ToStringExtended()}");
+                    str.Append(item.ToStringExtended());
                     first = false;
 
                 }

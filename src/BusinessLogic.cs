@@ -191,7 +191,7 @@ namespace ICPSCMDUtil
                         {
                             si += "ssid:" + item.SSID + "|BSSID: " + item.BSSID + "| mldbsid:" + item.mldbssid + "|mldstatus:" + item.mldstatus + Environment.NewLine;
                         }
-                        ICPSCMDLog.LogInfo("is_mld(" + args[0].ToString()+")AP LIst = " + si);                       
+                        ICPSCMDLog.LogInfo("is_mld(" + args[0] + ")AP LIst = " + si);                       
                     }
 
                     if (apList.Count > 0)
@@ -199,7 +199,7 @@ namespace ICPSCMDUtil
                         // The argument is only rewritten when a dash appears after the first
                         // character. An address already written with colons passes through
                         // unchanged.
-                        string formattedBssidIn = args[0].ToString().IndexOf('-') > 0 ? args[0].ToString().Replace('-', ':') : args[0].ToString();
+                        string formattedBssidIn = args[0].IndexOf('-') > 0 ? args[0].Replace('-', ':') : args[0];
                         // Both sides are compared in colon form and ignoring case, so
                         // "AA-BB-CC-DD-EE-FF" and "aa:bb:cc:dd:ee:ff" match the same access point.
                         // Entries with a null BSSID are skipped.
@@ -1210,10 +1210,9 @@ namespace ICPSCMDUtil
 
         private bool IsValidCommand(Common.Command command, int productMode)
         {
-            string legacyParam;
             // A command is valid when its type and name match an entry built for this product
             // mode, or when its name is a global option. The cmd comparison is case-sensitive.
-            return CommandListBuilder.BuildCommandList(productMode).Where(i => i.CommandType == command.CommandType).Any(i => i.cmd.Equals(command.cmd)) || CommandUtil.IsGlobalOption(new[] { command.cmd }, out legacyParam);
+            return CommandListBuilder.BuildCommandList(productMode).Where(i => i.CommandType == command.CommandType).Any(i => i.cmd.Equals(command.cmd)) || CommandUtil.IsGlobalOption(new[] { command.cmd }, out _);
         }
         public Result IsKapsReadyCommand(CommandObject commandObj)
         {

@@ -43,8 +43,7 @@ namespace ICPSCMDUtil
         public Result ProcessCommand(CommandObject commandInfo, int productMode)
         {
             // Fails with a null reference if InitializeDependencies has not been called yet.
-            Result result = businessLogic.ProcessCommand(commandInfo, productMode);
-            return result;
+            return businessLogic.ProcessCommand(commandInfo, productMode);
         }
 
         //helper functions

@@ -44,10 +44,7 @@ namespace ICPSCMDUtil
         private static bool CheckCommand(IEnumerable<string> args, string[] cmds)
         {
             // Matching is case-insensitive on whole arguments; a null argument throws here.
-            return args.Select(s =>
-            {
-                return s.ToLowerInvariant();
-            }).Intersect(cmds).Any();
+            return args.Select(s => s.ToLowerInvariant()).Intersect(cmds).Any();
         }
     }
 }

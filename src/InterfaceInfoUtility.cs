@@ -59,13 +59,13 @@ namespace ICPSCMDUtil
             string secured = IsDesiredIFType(ifInfo.ifType, Constants.WiFi) ? SecuredStr(ifInfo.securityLevel) : "na";
 
             StringBuilder builder = new StringBuilder();
-            builder.Append(" Name: " + $"{ifInfo.adapter_Description}").Append(",");
-            builder.Append(" InterfaceType: " + $"{InterfaceInfoUtility.GetIfTypeDescription(ifInfo.ifType)}").Append(",");
-            builder.Append(" Score: " + $"{ifInfo.score}").Append(",");
-            builder.Append(" Mac: " + $"{ifInfo.mac}").Append(",");
-            builder.Append(" Band: " + $"{band}").Append(",");
-            builder.Append(" Secured: " + $"{secured}").Append(",");
-            builder.Append(" Connected: " + $"{ifInfo.connected}");
+            builder.Append($" Name: {ifInfo.adapter_Description}").Append(",");
+            builder.Append($" InterfaceType: {GetIfTypeDescription(ifInfo.ifType)}").Append(",");
+            builder.Append($" Score: {ifInfo.score}").Append(",");
+            builder.Append($" Mac: {ifInfo.mac}").Append(",");
+            builder.Append($" Band: {band}").Append(",");
+            builder.Append($" Secured: {secured}").Append(",");
+            builder.Append($" Connected: {ifInfo.connected}");
             return builder.ToString();
         }
 
@@ -81,7 +81,7 @@ namespace ICPSCMDUtil
             {
                 // When the list is empty, only "No Interfaces found" is written and the loop adds
                 // nothing.
-                InterfaceInfoUtility.BuildHeader(str, interfaces.Count);
+                BuildHeader(str, interfaces.Count);
                 foreach (IfaceInfo item in interfaces)
                 {
                     // Indexes start at zero, so the first interface is printed as Interface(0).

@@ -24,7 +24,7 @@ namespace ICPSCMDUtil
         /// </summary>
         public string Serialize()
         {
-            return $"";
+            return "";
         }
 
         /// <summary>
