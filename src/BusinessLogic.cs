@@ -1096,8 +1096,8 @@ namespace ICPSCMDUtil
 
         public Result DisplayContractIDCommand()
         {
-            // The contract ID is a fixed string, "1.3".
-            result.Output = "1" + "." + "3";
+            // The contract ID is the fixed MAJOR.MINOR pair of ContractIdentifier, "1.3".
+            result.Output = $"{(int)ContractIdentifier.MAJOR}.{(int)ContractIdentifier.MINOR}";
             result.OutputDisplayName = "contractid";
 
             return result;
