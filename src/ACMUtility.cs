@@ -40,7 +40,7 @@ namespace ICPSCMDUtil
         {
             var str = new StringBuilder();
             List<IMultiInterfacePriority> finalList = new List<IMultiInterfacePriority>();
-            HashSet<string> hashPriorityNumber = new HashSet<string>();
+            HashSet<string> seenCategories = new HashSet<string>();
 
             try
             {
@@ -52,9 +52,9 @@ namespace ICPSCMDUtil
                     var category = Constants.categoryToCmd[kvp.Key];
                     // A category is marked as seen even when it is Games and showGames is false,
                     // so a later Games entry is skipped as well.
-                    if(!hashPriorityNumber.Contains(category))
+                    if(!seenCategories.Contains(category))
                     {
-                        hashPriorityNumber.Add(category);
+                        seenCategories.Add(category);
                         if (kvp.Key == UIUtils.ServiceHelper.CategoryID.Games)
                         {
                             if(showGames)

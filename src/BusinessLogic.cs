@@ -155,10 +155,10 @@ namespace ICPSCMDUtil
                         break;
 
                     case "set":
-                        List<string> args1 = (List<string>)commandObj.Command.CommandArgs;
-                        if (args1.Any())
+                        List<string> args = (List<string>)commandObj.Command.CommandArgs;
+                        if (args.Any())
                         {
-                            _iServiceHelper.SetKAPSEnabled(args1.First().ToBoolOnOff());
+                            _iServiceHelper.SetKAPSEnabled(args.First().ToBoolOnOff());
                             result.Output = "Command successful.";
                         }
                         else
@@ -186,12 +186,12 @@ namespace ICPSCMDUtil
                     // BSSID, MLD BSSID and MLD status, joined into one string.
                     if (commandObj.isDebug)
                     {
-                        String si = "";
+                        String apListText = "";
                         foreach (APInfo item in apList)
                         {
-                            si += "ssid:" + item.SSID + "|BSSID: " + item.BSSID + "| mldbsid:" + item.mldbssid + "|mldstatus:" + item.mldstatus + Environment.NewLine;
+                            apListText += "ssid:" + item.SSID + "|BSSID: " + item.BSSID + "| mldbsid:" + item.mldbssid + "|mldstatus:" + item.mldstatus + Environment.NewLine;
                         }
-                        ICPSCMDLog.LogInfo("is_mld(" + args[0] + ")AP LIst = " + si);                       
+                        ICPSCMDLog.LogInfo("is_mld(" + args[0] + ")AP LIst = " + apListText);                       
                     }
 
                     if (apList.Count > 0)
@@ -227,14 +227,14 @@ namespace ICPSCMDUtil
                 switch (commandObj.Command.CommandType)
                 {
                     case "get":
-                        NotificationInfo ni = _iServiceHelper.GetSuggestedAP();
-                        if (ni != null && ni.apinfo != null)
+                        NotificationInfo notificationInfo = _iServiceHelper.GetSuggestedAP();
+                        if (notificationInfo != null && notificationInfo.apinfo != null)
                         {
                             // The type and security lines are fixed text. Only the SSID, BSSID
                             // (dashes shown as colons), score and connected flag come from the
                             // suggested access point.
-                            result.Output = "Network Name: " + ni.apinfo.SSID + " " + Environment.NewLine + " Interface Type: WiFi " + Environment.NewLine + " MAC Address: " + ni.apinfo.BSSID.Replace('-', ':') + Environment.NewLine + "WiFi Score: " + ni.apinfo.score + Environment.NewLine +
-                                " Secured: Yes" + Environment.NewLine + "Connected: " + ni.apinfo.isCurrent.ToString();
+                            result.Output = "Network Name: " + notificationInfo.apinfo.SSID + " " + Environment.NewLine + " Interface Type: WiFi " + Environment.NewLine + " MAC Address: " + notificationInfo.apinfo.BSSID.Replace('-', ':') + Environment.NewLine + "WiFi Score: " + notificationInfo.apinfo.score + Environment.NewLine +
+                                " Secured: Yes" + Environment.NewLine + "Connected: " + notificationInfo.apinfo.isCurrent.ToString();
                                  
                         }
                         else
@@ -244,12 +244,12 @@ namespace ICPSCMDUtil
 
                         break;
                     case "set":
-                        List<string> op = (List<string>)commandObj.Command.CommandArgs;
-                        if (op.Any())
+                        List<string> args = (List<string>)commandObj.Command.CommandArgs;
+                        if (args.Any())
                         {
                             // "on" or "off" from the first argument decides whether suggested
                             // networks are enabled. Extra arguments are ignored.
-                            bool enabled = op[0].ToBoolOnOff();
+                            bool enabled = args[0].ToBoolOnOff();
                             _iServiceHelper.SetSuggestedAP(enabled);
                             result.Output = "Command successful.";
 
@@ -440,15 +440,15 @@ namespace ICPSCMDUtil
                         // Arguments for "del" and "set" are SetCommandArg lists, while "get" uses
                         // plain strings. The cast must match what the parser produced for each
                         // command type.
-                        List<SetCommandArg> args = (List<SetCommandArg>)commandObj.Command.CommandArgs;
-                        if (args.Any())
+                        List<SetCommandArg> delArgs = (List<SetCommandArg>)commandObj.Command.CommandArgs;
+                        if (delArgs.Any())
                         {
                             // The null-conditional passes a null name to RemoveRule when the first
                             // list element is null. isDomain tells the service whether the name is
                             // a domain or a process.
-                            if (_iServiceHelper.RemoveRule(args.First()?.FirstArg, commandObj.isDomain))
+                            if (_iServiceHelper.RemoveRule(delArgs.First()?.FirstArg, commandObj.isDomain))
                             {
-                                result.Output = "Rule for " + args.First()?.FirstArg + " successfully deleted";
+                                result.Output = "Rule for " + delArgs.First()?.FirstArg + " successfully deleted";
                             }
                             else
                             {
@@ -462,11 +462,11 @@ namespace ICPSCMDUtil
                         break;
 
                     case "get":
-                        List<string> args1 = (List<string>)commandObj.Command.CommandArgs;
-                        if (args1.Any())
+                        List<string> getArgs = (List<string>)commandObj.Command.CommandArgs;
+                        if (getArgs.Any())
                         {
                             int priority;
-                            if (_iServiceHelper.GetRule(args1.First(), out priority))
+                            if (_iServiceHelper.GetRule(getArgs.First(), out priority))
                             {
                                 result.Output = $"Priority = {priority}";
                             }
@@ -482,10 +482,10 @@ namespace ICPSCMDUtil
                         break;
 
                     case "set":
-                        List<SetCommandArg> args2 = (List<SetCommandArg>)commandObj.Command.CommandArgs;
-                        if (args2.Any())
+                        List<SetCommandArg> setArgs = (List<SetCommandArg>)commandObj.Command.CommandArgs;
+                        if (setArgs.Any())
                         {
-                            SetCommandArg arg = args2.First();
+                            SetCommandArg arg = setArgs.First();
                             // The rule is sent as three values: the process or domain name, then
                             // the first allowed second and third arguments. Extra allowed values
                             // are ignored.
@@ -574,8 +574,8 @@ namespace ICPSCMDUtil
                 switch (commandObj.Command.CommandType)
                 {
                     case "get":
-                        bool userChangesEnabled = _iServiceHelper.GetDisplayGames();
-                        result.Output = userChangesEnabled.ToOnOffString();
+                        bool displayGamesEnabled = _iServiceHelper.GetDisplayGames();
+                        result.Output = displayGamesEnabled.ToOnOffString();
                         break;
 
                     case "set":
@@ -839,16 +839,16 @@ namespace ICPSCMDUtil
                                 newMode = Common.Constants.cmdToMode[args[1]];
                             }
 
-                            _iServiceHelper.SetPrioritization(prioritize, newMode, out bool warning, out bool warning1);
+                            _iServiceHelper.SetPrioritization(prioritize, newMode, out bool isACMAutoModeProcessed, out bool isACMEnableProcessed);
                             result.Output = "Command successful.";
-                            if (warning)
+                            if (isACMAutoModeProcessed)
                             {
                                 // Assigns the first warning, replacing any earlier text on the
                                 // shared Result.
                                 result.WarningMsg = "Setting a Boost Prioritization will reset your Advanced Connection Manager settings to default (Auto Mode).";
                             }
 
-                            if (warning1)
+                            if (isACMEnableProcessed)
                             {
                                 // Appended with no separator. When both flags are set, the two
                                 // messages run together in one string, and when only this flag is
@@ -885,7 +885,7 @@ namespace ICPSCMDUtil
                         {
                             // One InterfacePriority is built per argument, in argument order, and
                             // the whole list is sent to the service in a single call.
-                            List<InterfacePriority> prios1 = new List<InterfacePriority>();
+                            List<InterfacePriority> interfacePriorities = new List<InterfacePriority>();
                             foreach (SetCommandArg setCommandArg in args)
                             {
                                 // Reverse lookup: finds the category whose command word equals the
@@ -900,10 +900,10 @@ namespace ICPSCMDUtil
                                 // interface MAC and its category's priority.
                                 prio.priority = UIUtils.ServiceHelper.config_default[cat];
 
-                                prios1.Add(prio);
+                                interfacePriorities.Add(prio);
                             }
 
-                            _iServiceHelper.SetMultiInterfacePriority(prios1, out bool warning);
+                            _iServiceHelper.SetMultiInterfacePriority(interfacePriorities, out bool warning);
 
                             result.Output = "Command successful.";
                             // The warning is cleared to null when the service reports none, so an
@@ -974,8 +974,8 @@ namespace ICPSCMDUtil
                 switch (commandObj.Command.CommandType)
                 {
                     case "get":
-                        bool userChangesEnabled = _iServiceHelper.GetVRMode();
-                        result.Output = userChangesEnabled.ToOnOffString();
+                        bool vrModeEnabled = _iServiceHelper.GetVRMode();
+                        result.Output = vrModeEnabled.ToOnOffString();
                         break;
 
                     case "set":

@@ -14,7 +14,7 @@ namespace ICPSCMDUtil
         /// Maps an interface type code to a type label; both WWAN codes map to the same label, so
         /// one label can match several codes.
         /// </summary>
-        private static readonly Dictionary<int, string> dict = new Dictionary<int, string>
+        private static readonly Dictionary<int, string> ifTypeDescriptions = new Dictionary<int, string>
         {
             //dotnet core also needs IF_TYPE_IEEE80211=71; but we are not supporting on dotnet core
             { (int)IOHelpers.IF_TYPE_ETHERNET_CSMACD, Constants.Ethernet},
@@ -25,17 +25,17 @@ namespace ICPSCMDUtil
 
         public static string GetIfTypeDescription(int IFType)
         {
-            string wifiType;
+            string typeDescription;
             // Any code that is not in the table is reported as "Unknown".
-            if (!dict.TryGetValue(IFType, out wifiType)) return "Unknown";
-            return wifiType;
+            if (!ifTypeDescriptions.TryGetValue(IFType, out typeDescription)) return "Unknown";
+            return typeDescription;
         }
 
         public static bool IsDesiredIFType(int IFType, string IFTypeDescription)
         {
             // True only when IFType is one of the codes mapped to the given label, so a label with
             // several codes matches any of them.
-            return dict.Where(i => i.Value == IFTypeDescription).Any(i => i.Key == IFType);
+            return ifTypeDescriptions.Where(i => i.Value == IFTypeDescription).Any(i => i.Key == IFType);
         }
 
         public static string SecuredStr(int SecurityLevel)
