@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ICPSCMDUtil.Common;
 using ICPSCMDUtil.Interfaces;
-using ICPSCMDUtil;
 using static ICPSCMDUtil.CustomException;
 using KillerService;
 using UIUtils;

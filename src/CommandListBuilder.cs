@@ -2,7 +2,6 @@ using ICPSCMDUtil.Common;
 using ICPSCMDUtil.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
-using ICPSCMDUtil;
 using KillerService;
 using Constants = ICPSCMDUtil.Common.Constants;
 using UIUtils;

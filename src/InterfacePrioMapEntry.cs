@@ -3,7 +3,6 @@ using ICPSCMDUtil.Interfaces;
 using KillerService;
 using System.Collections.Generic;
 using UIUtils;
-using ICPSCMDUtil;
 using Constants = ICPSCMDUtil.Common.Constants;
 
 namespace ICPSCMDUtil
